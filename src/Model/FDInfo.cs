@@ -1,0 +1,79 @@
+using System;
+using System.Runtime.InteropServices;
+using System.Windows.Interop;
+using System.Windows.Media.Imaging;
+using System.Windows.Shell;
+using StockFiler;
+
+namespace StockFiler_MVVM.Model {
+    internal partial class FDInfo : NotificationObject {
+        public enum EnumNameSelectMode {
+            NotSelect,          //選択しない
+            SelectFirst,        //先頭だけ選択
+            SelectEnd,          //末尾だけ選択
+            SelectAll,          //全て選択
+            DuringRename        //リネーム中
+        }
+
+        EnumNameSelectMode nameSelectMode;
+        EnumNameSelectMode extentionSelectMode;
+
+        public string FullPath { get; set; }                                        //ファイル・ディレクトリのフルパス
+        public string Name { get; set; }                                            //ファイル・ディレクトリの名前
+        /// <summary>
+        /// Relies on FullPath ending with Name; Name must not be longer than FullPath.
+        /// </summary>
+        public string PathWithoutName { get => FullPath.Substring(0, FullPath.Length - Name.Length); }      //フルパスから名前の部分を除いた部分
+        public string PathWithoutExtention {
+            get {
+                int index = FullPath.LastIndexOf(".");
+
+                // A path with no dot, or one starting with a dot, is returned whole.
+                if (index == -1 || FullPath[0] == '.') return FullPath;
+                // 拡張子のみの場合もパスを返す
+
+                return FullPath.Substring(0, index);
+            }
+            // The setter does nothing; assignments are discarded.
+            set {
+
+            }
+        }                 //フルパスから拡張子以下を除いた部分
+        public string Extention { get; set; }                                       //拡張子
+        public int ID { get; set; }                                                 //履歴、お気に入りを含めた中でのID
+        public EnumIcon MyIcon { get; set; }                                        //アイコン
+        /// <summary>
+        /// Lowercase accelerator for history and favourites; the stock panel uses the uppercase one
+        /// below.
+        /// </summary>
+        public string Acceralator { get; set; }                                     //履歴、お気に入りで使用するアクセラレータ
+        public string AcceralatorInStockPanel { get; set; }                         //ストック内で使用するアクセラレータ
+        public bool IsSelect { get; set; }                                          //ストック内でのファイルのドラッグ時に使用する選択フラグ
+        /// <summary>
+        /// Goes through SetProperty so the view sees selection changes; the plain properties above
+        /// raise no notification.
+        /// </summary>
+        public EnumNameSelectMode NameSelectMode { get => nameSelectMode; set => SetProperty(ref nameSelectMode, value); }        //名前の部分の選択状態
+        public EnumNameSelectMode ExtentionSelectMode { get => extentionSelectMode; set => SetProperty(ref extentionSelectMode, value); }        //拡張子の部分の選択状態
+        public BitmapSource bitmapSource { get; set; }                              //アイコン画像
+        public DateTime LastWriteTime { get; set; }                                 //最終書き込み日時
+
+        const int IconWidth = 15;                                               //アイコンの幅
+        const int IconHeight = 15;                                              //アイコンの高さ
+
+        /// <summary>
+        /// GDIオブジェクトを削除
+        /// </summary>
+        /// <param name="hObject"></param>
+        /// <returns></returns>
+        [DllImport("gdi32.dll")] //GDIオブジェクトを削除
+        public static extern bool DeleteObject(IntPtr hObject);
+
+        
+
+        public override string ToString() {
+            // Text shown in lists: accelerator, name and extension separated by spaces.
+            return Acceralator + " " + Name + " " + Extention;
+        }
+    }
+}

@@ -1,0 +1,83 @@
+using StockFiler_MVVM.Model;
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+
+namespace StockFiler_MVVM.Views.Behaviors
+{
+    /// <summary>
+    /// Attached behaviour for TextBlocks: a left-button drag reports the item's path to the DoDrag
+    /// callback, then starts a file drag offering Copy or Move.
+    /// </summary>
+    class DoDragDropBehavior
+    {
+        // Execute d&d
+
+        public static readonly DependencyProperty DoDragProperty = DependencyProperty.RegisterAttached("DoDrag", typeof(Action<DependencyObject, string>), typeof(DoDragDropBehavior), new PropertyMetadata(null, DoDragPropertyChanged));
+
+        private static void DoDragPropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+
+            TextBlock uiElement = d as TextBlock;
+
+            if (uiElement == null)
+            {
+                return;
+            }
+
+            // Setting a new non-null callback over an old one subscribes again, so the handler can
+            // run more than once per move.
+            if (e.NewValue != null)
+            {
+                uiElement.PreviewMouseMove += OnMouseMove;
+            }
+            else
+            {
+                uiElement.PreviewMouseMove -= OnMouseMove;
+            }
+        }
+
+        private static void OnMouseMove(object sender, MouseEventArgs e)
+        {
+            TextBlock textBlock = sender as TextBlock;
+
+            if (textBlock == null)
+            {
+                return;
+            }
+
+            // PreviewMouseMove fires for any movement; only moves with the left button held start
+            // a drag.
+            if (e.LeftButton == MouseButtonState.Pressed)
+            {
+                var fathomerItem = GetDoDrag(textBlock);
+                // The TextBlock's DataContext must be an FDInfo; the callback is invoked before
+                // the drag begins.
+                FDInfo fDInfo = textBlock.DataContext as FDInfo;
+
+                fathomerItem(textBlock, fDInfo.FullPath);
+
+                DataObject data = new DataObject(DataFormats.FileDrop, new string[] { fDInfo.FullPath });
+
+                // DoDragDrop blocks until the drop completes or is cancelled.
+                DragDrop.DoDragDrop(textBlock, data, DragDropEffects.Copy | DragDropEffects.Move);
+
+            }
+
+
+        }
+
+        public static Action<DependencyObject, string> GetDoDrag(DependencyObject target)
+        {
+            return (Action<DependencyObject, string>)target.GetValue(DoDragProperty);
+        }
+
+        public static void SetDoDrag(DependencyObject target, Action<DependencyObject, string> value)
+        {
+            target.SetValue(DoDragProperty, value);
+        }
+
+
+    }
+}

@@ -1,0 +1,59 @@
+using StockFiler.ViewModels;
+using StockFiler_MVVM.UserControls;
+using StockFiler_MVVM.ViewModels;
+using System;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media;
+using System.Windows.Media.Animation;
+
+namespace StockFiler_MVVM.Views.Behaviors
+{
+    class SideBarAnimationBehavior
+    {
+        /// <summary>
+        /// Moves the marker from the old mode's side-panel button to the new one over 300 ms; the
+        /// enum value is used as an index into the buttons in tree order.
+        /// </summary>
+        static void onModePropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            var targetBorder = d as Border;
+            if (targetBorder is null) return;
+            // The values are boxed, so this compares references, not enum values.
+            if (e.OldValue == e.NewValue) return;
+
+            var nameoparent = LogicalTreeHelper.GetParent(targetBorder);
+            var descendants = nameoparent.Descendants<SidePanelButton>();
+            if (descendants is null) return;
+
+            // Casting the boxed enum to int requires the enum order to match the order of the
+            // side-panel buttons under the same parent.
+            var oldIndex = (int)e.OldValue;
+            var newIndex = (int)e.NewValue;
+            var sideElementHeight = descendants.ToList()[oldIndex].TranslatePoint(new Point(0, 0), (UIElement)nameoparent);
+            var nowElementHeight = descendants.ToList()[newIndex].TranslatePoint(new Point(0, 0), (UIElement)nameoparent);
+
+            var ta = new DoubleAnimation
+            {
+                From = sideElementHeight.Y,
+                To = nowElementHeight.Y,
+                Duration = TimeSpan.FromMilliseconds(300),
+            };
+            // A fresh transform on each change restarts the animation from the old button's offset
+            // instead of the current position.
+            targetBorder.RenderTransform = new TranslateTransform();
+            targetBorder.RenderTransform.BeginAnimation(TranslateTransform.YProperty, ta);
+        }
+
+        /// <summary>
+        /// Defaults to Folder, so the callback runs only when the mode first differs from Folder.
+        /// </summary>
+        public static readonly DependencyProperty ModeProperty = DependencyProperty.RegisterAttached(
+            "Mode", typeof(EnumMode), typeof(SideBarAnimationBehavior), new PropertyMetadata(EnumMode.Folder, onModePropertyChanged));
+        public static EnumMode GetMode(DependencyObject target) =>
+            (EnumMode)target.GetValue(ModeProperty);
+        public static void SetMode(DependencyObject target, EnumMode value) =>
+            target.SetValue(ModeProperty, value);
+    }
+}
