@@ -363,7 +363,7 @@ namespace StockFiler_MVVM.Model
                 }
                 // Opens the path with its shell association. Any failure is reported as false
                 // rather than thrown.
-                Process.Start(fullPath);
+                Process.Start(new ProcessStartInfo(fullPath) { UseShellExecute = true });
                 return true;
             }
             catch
@@ -443,7 +443,7 @@ namespace StockFiler_MVVM.Model
             for (int i = 0; i < FDInfos.Count; i++)
             {
                 s += FDInfos[i].Name;
-                if (FDInfos[i].MyIcon != EnumIcon.Directory)
+                if (FDInfos[i].MyIcon != EnumIcon.Folder)
                 {
                     s += FDInfos[i].Extention;
                 }
@@ -455,7 +455,7 @@ namespace StockFiler_MVVM.Model
 
         public void CopyPath()
         {
-            var data = new System.Windows.Forms.DataObject(System.Windows.Forms.DataFormats.FileDrop, new string[] { "" });
+            var data = new System.Windows.Forms.DataObject(System.Windows.Forms.DataFormats.FileDrop, FDInfos.Where(x => x.IsSelect).Select(x => x.FullPath).ToArray());
             System.Windows.Forms.Clipboard.SetDataObject(data);
         }
     }
@@ -621,7 +621,7 @@ namespace StockFiler_MVVM.Model
                 // are sent to history.
                 OnAddHistory?.Invoke(FullPath);
                 OnAddHistory?.Invoke(fullPath);
-                Process.Start(fullPath);
+                Process.Start(new ProcessStartInfo(fullPath) { UseShellExecute = true });
             }
             else
             {
@@ -679,7 +679,7 @@ namespace StockFiler_MVVM.Model
                         return false;
                     }
 
-                    if (FDInfos[i].MyIcon == EnumIcon.Directory)
+                    if (FDInfos[i].MyIcon == EnumIcon.Folder)
                     {
                         Directory.Delete(FDInfos[i].FullPath, true);
                         // Lets history holders drop the deleted path. The list is not refreshed
@@ -765,14 +765,15 @@ namespace StockFiler_MVVM.Model
             for (int i = 0; i < stock.FDInfos.Count; i++)
             {
                 string before = stock.FDInfos[i].FullPath;
-                stock.RetouchPath(i, FullPath + "\\" + stock.FDInfos[i].Name);
+                string after = FullPath + "\\" + stock.FDInfos[i].Name + stock.FDInfos[i].Extention;
+                stock.RetouchPath(i, after);
 
 
                 //お気に入りのフルパスもここで置き換えなければならない
                 //ために、複数のお気に入りから調査して置き換える
                 for (int j = 0; j < favorites.Count; j++)
                 {
-                    favorites[j].RetouchPath(before, FullPath + "\\" + stock.FDInfos[i].Name);
+                    favorites[j].RetouchPath(before, after);
                 }
             }
         }
@@ -788,7 +789,7 @@ namespace StockFiler_MVVM.Model
             FDCopy(stock.FDInfos.Select(x => x.FullPath).ToArray(), isRecursive);
             for (int i = 0; i < stock.FDInfos.Count; i++)
             {
-                stock.RetouchPath(i, FullPath + "\\" + stock.FDInfos[i].Name);
+                stock.RetouchPath(i, FullPath + "\\" + stock.FDInfos[i].Name + stock.FDInfos[i].Extention);
             }
         }
 
@@ -860,13 +861,14 @@ namespace StockFiler_MVVM.Model
             for (int i = 0; i < stock.FDInfos.Count; i++)
             {
                 string before = stock.FDInfos[i].FullPath;
-                stock.RetouchPath(i, FullPath + "\\" + stock.FDInfos[i].Name);
+                string after = FullPath + "\\" + stock.FDInfos[i].Name + stock.FDInfos[i].Extention;
+                stock.RetouchPath(i, after);
 
                 //お気に入りのフルパスもここで置き換えなければならない
                 //ために、複数のお気に入りから調査して置き換える
                 for (int j = 0; j < favorites.Count; j++)
                 {
-                    favorites[j].RetouchPath(before, FullPath + "\\" + stock.FDInfos[i].Name);
+                    favorites[j].RetouchPath(before, after);
                 }
             }
         }
@@ -876,7 +878,7 @@ namespace StockFiler_MVVM.Model
             FDMove(stock.FDInfos.Select(x => x.FullPath).ToArray());
             for (int i = 0; i < stock.FDInfos.Count; i++)
             {
-                stock.RetouchPath(i, FullPath + "\\" + stock.FDInfos[i].Name);
+                stock.RetouchPath(i, FullPath + "\\" + stock.FDInfos[i].Name + stock.FDInfos[i].Extention);
             }
         }
 
@@ -978,6 +980,7 @@ namespace StockFiler_MVVM.Model
         {
             foreach (string file in files)
             {
+                FDCopy(file);
             }
         }
     }

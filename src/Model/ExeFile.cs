@@ -39,8 +39,27 @@ namespace StockFiler_MVVM.Model
         public ExeFile(string path = "")
         {
             Path = path;
-            // ExtractAssociatedIcon throws for the default empty path, so a usable path is always
-            // required.
+            // A program whose icon can't be had (a missing file, or no shell icons where WPF
+            // imaging doesn't load) is listed without one.
+            try
+            {
+                SetBitmapSource();
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        private void SetBitmapSource()
+        {
+            bitmapSource = CreateBitmapSource(Path);
+        }
+
+        /// <summary>
+        /// The file's associated icon drawn into an IconWidth x IconHeight bitmap.
+        /// </summary>
+        public static BitmapSource CreateBitmapSource(string path)
+        {
             Icon icon = Icon.ExtractAssociatedIcon(path);
             Bitmap bmp = icon.ToBitmap();
             float ratio = System.Math.Min(IconWidth / (float)bmp.Width, IconHeight / (float)bmp.Height);
@@ -54,12 +73,13 @@ namespace StockFiler_MVVM.Model
                     // GetHbitmap creates a GDI object that .NET does not free. It is deleted right
                     // after the WPF copy is made, or it would leak one handle per icon.
                     var handle = low_quality.GetHbitmap();
-                    bitmapSource = Imaging.CreateBitmapSourceFromHBitmap(
+                    BitmapSource bitmapSource = Imaging.CreateBitmapSourceFromHBitmap(
                         handle,
                         IntPtr.Zero,
                         System.Windows.Int32Rect.Empty,
                         BitmapSizeOptions.FromEmptyOptions());
                     DeleteObject(handle);
+                    return bitmapSource;
                 }
             }
         }

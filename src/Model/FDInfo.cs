@@ -21,9 +21,9 @@ namespace StockFiler_MVVM.Model {
         public string FullPath { get; set; }                                        //ファイル・ディレクトリのフルパス
         public string Name { get; set; }                                            //ファイル・ディレクトリの名前
         /// <summary>
-        /// Relies on FullPath ending with Name; Name must not be longer than FullPath.
+        /// Relies on FullPath ending with Name and Extention.
         /// </summary>
-        public string PathWithoutName { get => FullPath.Substring(0, FullPath.Length - Name.Length); }      //フルパスから名前の部分を除いた部分
+        public string PathWithoutName { get => FullPath.Substring(0, FullPath.Length - Name.Length - Extention.Length); }      //フルパスから名前の部分を除いた部分
         public string PathWithoutExtention {
             get {
                 int index = FullPath.LastIndexOf(".");

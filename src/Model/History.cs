@@ -20,10 +20,10 @@ namespace StockFiler_MVVM.Model {
             // below still run and true is still returned.
             FDInfo Info = new FDInfo(fullPath);
             //拡張子フィルターが"/"で追加対象がディレクトリ
-            if (AddFilter == "/" && Info.MyIcon == FDInfo.EnumIcon.Directory) {
+            if (AddFilter == "/" && Info.MyIcon == EnumIcon.Folder) {
                 FDInfos.Insert(0, Info);//先頭に挿入
             }
-            else if (Info.MyIcon != FDInfo.EnumIcon.Directory) {
+            else if (Info.MyIcon != EnumIcon.Folder) {
                 //拡張子フィルターが空、もしくはフィルターと対象の拡張子が合致
                 if (string.IsNullOrEmpty(AddFilter) || Regex.IsMatch(Info.Extention, AddFilter)) {
                     FDInfos.Insert(0, Info);//先頭に挿入

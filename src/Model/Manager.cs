@@ -45,6 +45,10 @@ namespace StockFiler_MVVM.Model {
         /// 外部ソフトの情報
         /// </summary>
         public ExeManager exeManager;
+        /// <summary>
+        /// 保存されていた外部ソフトのパス (Load reads them before ExeManager exists)
+        /// </summary>
+        List<string> savedExePathes = new List<string>();
 
         #region コンストラクタ
 
@@ -73,9 +77,13 @@ namespace StockFiler_MVVM.Model {
             // creates the five entries of each per-tab list that the wiring below indexes.
             Load();//セーブデータを読み込む
             
-            // startCount is never read from XML in Load, so it stays 0 and the default programs
-            // are detected on every start.
+            // The first start (count 0) detects the default programs; later starts take the saved
+            // ones.
             exeManager = new ExeManager(setting.startCount);//実行ファイルの管理クラス作成
+            foreach (string path in savedExePathes) {
+                exeManager.AddWithoutException(path);
+            }
+            setting.startCount++;//起動回数
 
             //カレント・ストック・お気に入り・履歴の間でリネームを通知し合い、
             //カレントからの履歴追加と削除を受け取る
@@ -174,7 +182,6 @@ namespace StockFiler_MVVM.Model {
             //exeファイルの設定
             XElement exePathElement = new XElement("ExePath");
 
-            // Saved here, but Load does not read ExePath back.
             for (int i = 0; i < exeManager.exeFiles.Count; ++i) {
                 XElement tabElement = new XElement("path", exeManager.exeFiles[i].Path);
                 exePathElement.Add(tabElement);
@@ -244,6 +251,18 @@ namespace StockFiler_MVVM.Model {
             }
             catch (Exception e) {
                 this.setting.homePath = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+            }
+            try {
+                this.setting.startCount = int.Parse(doc.Element("startCount").Value);
+            }
+            catch (Exception e) {
+            }
+            try {
+                foreach (var path in doc.Elements("ExePath").Elements("path")) {
+                    savedExePathes.Add(path.Value);
+                }
+            }
+            catch (Exception e) {
             }
 
             // More than five FirstPath elements throw IndexOutOfRange; entries read before that

@@ -13,7 +13,7 @@ namespace StockFiler_MVVM.Model {
         public string[] historyExtention = new string[5];//履歴に表示するファイルの拡張子
         public EnumMode firstMode;//起動時のモード
         /// <summary>
-        /// Nothing in Manager increments this count.
+        /// Manager counts it up once a start.
         /// </summary>
         public int startCount;//起動回数
     }

@@ -109,9 +109,29 @@ namespace StockFiler_MVVM.Model {
         /// <param name="replacement">置換後</param>
         /// <returns>成否</returns>
         public bool RegReplace(string pattern, string replacement) {
-            if (FDInfos.Count == 0) return false;
+            List<RenameObject> output = CreateRenameObjects(pattern, replacement);
+            if (output == null) return false;
+
+            //リネーム前リネーム後ウィンドウ
+            ConfirmRenameWindow w = new ConfirmRenameWindow();
+            ConfirmRenameWindowViewModel c = new ConfirmRenameWindowViewModel(output);
+            w.DataContext = c;
+
+            //キャンセルならリネームしない
+            if (w.ShowDialog() == false) return false;
+
+            Rename(output);
+            return true;
+        }
+
+        /// <summary>
+        /// 新旧のファイル名を作る。AfterName keeps the entry's extension; null when nothing is
+        /// stocked, the replacement is empty or two new names are the same.
+        /// </summary>
+        public List<RenameObject> CreateRenameObjects(string pattern, string replacement) {
+            if (FDInfos.Count == 0) return null;
             // An empty replacement is refused rather than letting files be renamed to empty names.
-            if (string.IsNullOrEmpty(replacement)) return false;
+            if (string.IsNullOrEmpty(replacement)) return null;
 
             //新旧のファイル(・ディレクトリ)名を作る
             List<RenameObject> output = new List<RenameObject>();
@@ -140,30 +160,28 @@ namespace StockFiler_MVVM.Model {
                 outName = Regex.Replace(outName, @"(?<forward>.*)(/d)(?<rear>.*)", "${forward}" + DateTime.Now.ToString("yyyyMMdd") + "${rear}");
 
                 //出力するファイルの新旧名を作る
-                RenameObject ret = new RenameObject(FDInfos[i].Name + FDInfos[i].Extention, outName);
+                RenameObject ret = new RenameObject(FDInfos[i].Name + FDInfos[i].Extention, outName + FDInfos[i].Extention);
                 output.Add(ret);
             }
 
             //リネーム後の名前が重複していたらだめ
             for (int i = 0; i < output.Count - 1; ++i) {
                 for (int j = i + 1; j < output.Count; ++j) {
-                    if (output[i].AfterName == output[j].AfterName) return false;
+                    if (output[i].AfterName == output[j].AfterName) return null;
                 }
             }
+            return output;
+        }
 
-            //リネーム前リネーム後ウィンドウ
-            ConfirmRenameWindow w = new ConfirmRenameWindow();
-            ConfirmRenameWindowViewModel c = new ConfirmRenameWindowViewModel(output);
-            w.DataContext = c;
-
-            //キャンセルならリネームしない
-            if (w.ShowDialog() == false) return false;
-
+        /// <summary>
+        /// Renames each stocked entry to its AfterName in the same folder.
+        /// </summary>
+        public void Rename(List<RenameObject> output) {
             //リネーム開始
             for (int i = 0; i < FDInfos.Count; ++i) {
                 string newFullPath = FDInfos[i].PathWithoutName + output[i].AfterName;
 
-                if (FDInfos[i].MyIcon == FDInfo.EnumIcon.Directory) {
+                if (FDInfos[i].MyIcon == EnumIcon.Folder) {
                     Directory.Move(FDInfos[i].FullPath, newFullPath);
                 }
                 else {
@@ -178,7 +196,6 @@ namespace StockFiler_MVVM.Model {
             }
 
             CreateAcceralators();
-            return true;
         }
 
         public override void OnNameChanged(string before, string after) {

@@ -42,7 +42,7 @@ namespace StockFiler_MVVM.ViewModels
                 return _openUrl ?? (_openUrl = new DelegateCommand(_ =>
                 {
                     // Opens the page with the shell's default handler for the URL.
-                    System.Diagnostics.Process.Start("https://www.support-site.example/?page_id=426");
+                    System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("https://www.support-site.example/?page_id=426") { UseShellExecute = true });
                 }));
             }
         }

@@ -1,4 +1,3 @@
-using StockFiler_MVVM.Controls;
 using StockFiler_MVVM.Model;
 using System;
 using System.Windows;

@@ -1,0 +1,11 @@
+using System;
+
+namespace StockFiler.ViewModels
+{
+    public class MainViewModel : NotificationObject
+    {
+        public MainViewModel() { }
+        public MainViewModel(string folder) { }
+        public void OnClose(object sender, EventArgs e) { }
+    }
+}
