@@ -1,4 +1,5 @@
 using StockFiler.ViewModels;
+using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -9,8 +10,9 @@ namespace StockFiler_MVVM.UserControls
     /// <summary>
     /// SidePanelButton.xaml.csの相互作用ロジック
     /// </summary>
-    public partial class SidePanelButton : UserControl
+    public partial class SidePanelButton : UserControl, INotifyPropertyChanged
     {
+        public event PropertyChangedEventHandler PropertyChanged;
 
 
 
@@ -103,7 +105,7 @@ namespace StockFiler_MVVM.UserControls
                 "SelectedMode",
                 typeof(EnumMode),
                 typeof(SidePanelButton),
-                new PropertyMetadata(EnumMode.Folder)
+                new PropertyMetadata(EnumMode.Folder, OnModeChanged)
             );
 
 
@@ -122,15 +124,14 @@ namespace StockFiler_MVVM.UserControls
                 "AssignedMode",
                 typeof(EnumMode),
                 typeof(SidePanelButton),
-                new PropertyMetadata(EnumMode.History)
+                new PropertyMetadata(EnumMode.History, OnModeChanged)
             );
         #endregion
 
 
         #region Trigger
         /// <summary>
-        /// Computed on every read and raises no change notification, so a binding to it is not
-        /// refreshed when either mode changes.
+        /// Computed on every read; a change of either mode raises its change notification.
         /// </summary>
         public bool IsSameMode
         {
@@ -138,6 +139,11 @@ namespace StockFiler_MVVM.UserControls
             {
                 return SelectedMode==AssignedMode;
             }
+        }
+        static void OnModeChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            var button = (SidePanelButton)d;
+            button.PropertyChanged?.Invoke(button, new PropertyChangedEventArgs(nameof(IsSameMode)));
         }
         #endregion
 
