@@ -737,6 +737,7 @@ namespace StockFiler_MVVM.Model
                 if (FDInfos[i].IsSelect)
                 {
                     DeleteByFullPath(FDInfos[i].FullPath);
+                    OnDelete?.Invoke(FDInfos[i].FullPath);
                 }
             }
         }
@@ -751,6 +752,7 @@ namespace StockFiler_MVVM.Model
             for (int i = 0; i < FDInfos.Count; i++)
             {
                 DeleteByFullPath(FDInfos[i].FullPath);
+                OnDelete?.Invoke(FDInfos[i].FullPath);
             }
         }
 

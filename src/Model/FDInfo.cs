@@ -17,6 +17,7 @@ namespace StockFiler_MVVM.Model {
 
         EnumNameSelectMode nameSelectMode;
         EnumNameSelectMode extentionSelectMode;
+        bool isSelect;
 
         public string FullPath { get; set; }                                        //ファイル・ディレクトリのフルパス
         public string Name { get; set; }                                            //ファイル・ディレクトリの名前
@@ -48,10 +49,10 @@ namespace StockFiler_MVVM.Model {
         /// </summary>
         public string Acceralator { get; set; }                                     //履歴、お気に入りで使用するアクセラレータ
         public string AcceralatorInStockPanel { get; set; }                         //ストック内で使用するアクセラレータ
-        public bool IsSelect { get; set; }                                          //ストック内でのファイルのドラッグ時に使用する選択フラグ
+        public bool IsSelect { get => isSelect; set => SetProperty(ref isSelect, value); }   //ストック内でのファイルのドラッグ時に使用する選択フラグ
         /// <summary>
         /// Goes through SetProperty so the view sees selection changes; the plain properties above
-        /// raise no notification.
+        /// IsSelect raise no notification.
         /// </summary>
         public EnumNameSelectMode NameSelectMode { get => nameSelectMode; set => SetProperty(ref nameSelectMode, value); }        //名前の部分の選択状態
         public EnumNameSelectMode ExtentionSelectMode { get => extentionSelectMode; set => SetProperty(ref extentionSelectMode, value); }        //拡張子の部分の選択状態
