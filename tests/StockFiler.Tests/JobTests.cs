@@ -205,6 +205,33 @@ public class JobTests
     }
 
     [Fact]
+    public void RenameAnExtensionThenRepeatItOnAnother()
+    {
+        using var t = new TestFolder();
+        string a = t.File("a.txt"), b = t.File("b.txt");
+        var dir = new Manager().currentDirectory[0];
+
+        RepeatRename.PreviousSelectMode = FDInfo.EnumNameSelectMode.SelectEnd;
+        RepeatRename.PreviousSelectModeIsByName = false;
+        dir.FDInfos.Single(x => x.FullPath == a).ExtentionSelectMode = FDInfo.EnumNameSelectMode.DuringRename;
+        Assert.True(dir.renameIndividual(".md"));
+        Assert.True(File.Exists(t.Docs + "\\" + "a.md"));
+
+        Assert.True(dir.RepeatRenameByAcceralator(Acc(dir, b)));
+        Assert.True(File.Exists(t.Docs + "\\" + "b.md") && !File.Exists(b));
+    }
+
+    [Fact]
+    public void ListedNamesAsTextKeepFileExtensionsOnly()
+    {
+        using var t = new TestFolder();
+        t.Folder("sub.d");
+        t.File("a.txt");
+        var dir = new Manager().currentDirectory[0];
+        Assert.Equal("sub.d\r\na.txt\r\n", dir.GetFDInfosStrings());
+    }
+
+    [Fact]
     public void NewFolderTakesTheFirstFreeNumber()
     {
         using var t = new TestFolder();
