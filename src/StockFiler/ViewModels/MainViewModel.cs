@@ -25,10 +25,9 @@ namespace StockFiler.ViewModels
         Action<string> nextShortcut;
         string nextShortcutName = string.Empty;
         /// <summary>
-        /// The entry whose name or extension box is open, and the list that holds it.
+        /// The entry of the folder list whose name or extension box is open.
         /// </summary>
         FDInfo renamingFDInfo;
-        DirectoryBase renamingList;
 
         public MainViewModel()
         {
@@ -631,8 +630,7 @@ namespace StockFiler.ViewModels
         void BeginRename(string acc, bool byName, EnumNameSelectMode mode)
         {
             if (Mode != EnumMode.Folder) return;
-            renamingList = CurrentDirectory;
-            renamingFDInfo = renamingList.FDInfos.First(x => x.Acceralator == acc);
+            renamingFDInfo = CurrentDirectory.FDInfos.First(x => x.Acceralator == acc);
             RepeatRename.PreviousSelectMode = mode;
             RepeatRename.PreviousSelectModeIsByName = byName;
             SetRenameMode(mode);
@@ -654,7 +652,7 @@ namespace StockFiler.ViewModels
         {
             try
             {
-                renamingList?.renameIndividual(text);
+                CurrentDirectory.renameIndividual(text);
             }
             catch (Exception ex)
             {
