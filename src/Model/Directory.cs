@@ -424,13 +424,15 @@ namespace StockFiler_MVVM.Model
         }
 
         /// <summary>
-        /// The stock panel shortcut is carried over because the new FDInfo would lose it.
+        /// Both shortcuts are carried over because the new FDInfo would lose them.
         /// </summary>
         public void RetouchPath(int index, string newPath)
         {
             string acc = FDInfos[index].AcceralatorInStockPanel;
+            string accInList = FDInfos[index].Acceralator;
             FDInfos[index] = new FDInfo(newPath);
             FDInfos[index].AcceralatorInStockPanel = acc;
+            FDInfos[index].Acceralator = accInList;
         }
 
 

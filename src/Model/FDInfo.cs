@@ -18,6 +18,8 @@ namespace StockFiler_MVVM.Model {
         EnumNameSelectMode nameSelectMode;
         EnumNameSelectMode extentionSelectMode;
         bool isSelect;
+        string acceralator;
+        string acceralatorInStockPanel;
 
         public string FullPath { get; set; }                                        //ファイル・ディレクトリのフルパス
         public string Name { get; set; }                                            //ファイル・ディレクトリの名前
@@ -45,14 +47,14 @@ namespace StockFiler_MVVM.Model {
         public EnumIcon MyIcon { get; set; }                                        //アイコン
         /// <summary>
         /// Lowercase accelerator for history and favourites; the stock panel uses the uppercase one
-        /// below.
+        /// below. Both raise their change, so a row shows the letter its list gives it now.
         /// </summary>
-        public string Acceralator { get; set; }                                     //履歴、お気に入りで使用するアクセラレータ
-        public string AcceralatorInStockPanel { get; set; }                         //ストック内で使用するアクセラレータ
+        public string Acceralator { get => acceralator; set => SetProperty(ref acceralator, value); }   //履歴、お気に入りで使用するアクセラレータ
+        public string AcceralatorInStockPanel { get => acceralatorInStockPanel; set => SetProperty(ref acceralatorInStockPanel, value); }   //ストック内で使用するアクセラレータ
         public bool IsSelect { get => isSelect; set => SetProperty(ref isSelect, value); }   //ストック内でのファイルのドラッグ時に使用する選択フラグ
         /// <summary>
-        /// Goes through SetProperty so the view sees selection changes; the plain properties above
-        /// IsSelect raise no notification.
+        /// Goes through SetProperty so the view sees selection changes, as the accelerators do; the
+        /// other plain properties raise no notification.
         /// </summary>
         public EnumNameSelectMode NameSelectMode { get => nameSelectMode; set => SetProperty(ref nameSelectMode, value); }        //名前の部分の選択状態
         public EnumNameSelectMode ExtentionSelectMode { get => extentionSelectMode; set => SetProperty(ref extentionSelectMode, value); }        //拡張子の部分の選択状態

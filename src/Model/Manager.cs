@@ -346,9 +346,9 @@ namespace StockFiler_MVVM.Model {
                 int tabCount = 0;
                 foreach (var historyElement in historyElementList) {
                     //各履歴追加
-                    foreach (var tab in historyElement.Elements()) {
-                        // Reloading through Add inserts each entry at the front, so the saved
-                        // order comes back reversed, and the filter and limit are applied again.
+                    foreach (var tab in historyElement.Elements().Reverse()) {
+                        // Add inserts each entry at the front, so the oldest goes in first and the
+                        // saved order comes back; the filter and limit are applied again.
                         history[tabCount].Add(tab.Value);
                     }
                     tabCount++;

@@ -84,10 +84,11 @@ namespace StockFiler_MVVM.Model
         public void UpSelectedFD() //選択したファイル、フォルダをストック内、またはお気に入り内で上へ移動
         {
             // Starts at 1 because the top item cannot move up. Scanning upward keeps a block of
-            // selected items in order: [a,B,C] becomes [B,C,a].
+            // selected items in order: [a,B,C] becomes [B,C,a]. An item whose upper neighbour is
+            // selected too stays, so a block at the top keeps its order: [B,C,a] stays as it is.
             for (int i = 1; i < FDInfos.Count; i++)
             {
-                if (FDInfos[i].IsSelect)
+                if (FDInfos[i].IsSelect && !FDInfos[i - 1].IsSelect)
                 {
                     var temp = FDInfos[i];
                     FDInfos.RemoveAt(i);
@@ -101,10 +102,10 @@ namespace StockFiler_MVVM.Model
         public void DownSelectedFD() //選択したファイル、フォルダをストック内、またはお気に入り内内で下へ移動
         {
             // Mirrors UpSelectedFD, starting at Count-2 and scanning downward so a selected block
-            // moves together: [A,B,c] becomes [c,A,B].
+            // moves together: [A,B,c] becomes [c,A,B], and a block at the bottom stays.
             for (int i = FDInfos.Count - 2; i >= 0; i--)
             {
-                if (FDInfos[i].IsSelect)
+                if (FDInfos[i].IsSelect && !FDInfos[i + 1].IsSelect)
                 {
                     var temp = FDInfos[i];
                     FDInfos.RemoveAt(i);

@@ -94,9 +94,12 @@ public class JobTests
 
         stock.SelectFileOrDirectory("A");
         stock.SelectRange("B");
+        var changed = Changes(stock.FDInfos[2]);
         stock.RemoveSelectedFD();
         Assert.Equal(Paths(dir).Skip(3), Paths(stock));
         Assert.Equal("A", stock.FDInfos[0].AcceralatorInStockPanel);
+        // The row of the entry left over shows its new letter.
+        Assert.Contains(nameof(FDInfo.AcceralatorInStockPanel), changed);
 
         stock.AddAll(dir);
         Assert.Equal(4, stock.FDInfos.Count);
@@ -121,6 +124,12 @@ public class JobTests
         stock.DownSelectedFD();
         Assert.Equal(new[] { before[0], before[1], before[2], before[3] }, Paths(stock));
         Assert.Equal(new[] { "A", "B", "C", "D" }, stock.FDInfos.Select(x => x.AcceralatorInStockPanel));
+
+        // A block at the end keeps its order and stays there.
+        stock.DownSelectedFD();
+        Assert.Equal(before, Paths(stock));
+        for (int i = 0; i < 3; i++) stock.UpSelectedFD();
+        Assert.Equal(new[] { before[2], before[3], before[0], before[1] }, Paths(stock));
     }
 
     [Fact]
@@ -139,9 +148,11 @@ public class JobTests
         Assert.True(favorite.GetFullPathByAcceralator("a", out string path));
         dir.ChangeDirectoryOrOpenFileByFullPath(path);
         Assert.Equal(sub, dir.FullPath);
+        var changed = Changes(favorite.FDInfos[1]);
         Assert.True(favorite.Remove("a"));
         Assert.Equal(new[] { file }, Paths(favorite));
         Assert.Equal("a", favorite.FDInfos[0].Acceralator);
+        Assert.Contains(nameof(FDInfo.Acceralator), changed);
     }
 
     [Fact]
@@ -165,6 +176,8 @@ public class JobTests
         Assert.True(File.Exists(folderCopy + "/p.png"));
         Assert.Equal(new[] { copy, folderCopy }, Paths(m.stock[0]));
         Assert.Equal(new[] { copy }, Paths(m.favorite[3]));
+        // The favourite keeps its letter in its own list.
+        Assert.Equal("a", m.favorite[3].FDInfos[0].Acceralator);
 
         // A stocked entry that is already in the folder, or a folder above it, is refused.
         m.stock[1].AddByFullPath(there);
@@ -280,7 +293,7 @@ public class JobTests
     public void SaveThenLoadKeepsSettingsListsCountAndPrograms()
     {
         using var t = new TestFolder();
-        string sub = t.Folder("sub"), file = t.File("a.txt"), program = t.File("tool.exe");
+        string sub = t.Folder("sub"), file = t.File("a.txt"), newer = t.File("b.txt"), program = t.File("tool.exe");
         var m = new Manager();
         m.setting.homePath = sub;
         m.setting.firstPath[1] = sub;
@@ -288,6 +301,7 @@ public class JobTests
         m.setting.firstMode = EnumMode.History;
         m.favorite[4].AddByFullPath(sub);
         m.history[1].Add(file);
+        m.history[1].Add(newer);
         m.exeManager.Add(program);
         Assert.Equal(2, m.setting.startCount);
         Assert.True(m.Save());
@@ -298,7 +312,7 @@ public class JobTests
         Assert.Equal(t.Docs, loaded.currentDirectory[0].FullPath);
         Assert.Equal("txt", loaded.history[1].AddFilter);
         Assert.Equal(new[] { sub }, Paths(loaded.favorite[4]));
-        Assert.Equal(new[] { file }, Paths(loaded.history[1]));
+        Assert.Equal(new[] { newer, file }, Paths(loaded.history[1]));
         Assert.Equal(new[] { program }, loaded.exeManager.exeFiles.Select(x => x.Path));
     }
 

@@ -41,6 +41,14 @@ public sealed class TestFolder : IDisposable
 
     internal static string[] Paths(DirectoryBase list) => list.FDInfos.Select(x => x.FullPath).ToArray();
 
+    /// <summary>The names of the properties that this entry raises a change of, as a row listens.</summary>
+    internal static List<string> Changes(FDInfo entry)
+    {
+        var names = new List<string>();
+        entry.PropertyChanged += (s, e) => names.Add(e.PropertyName);
+        return names;
+    }
+
     public void Dispose()
     {
         Environment.CurrentDirectory = Path.GetTempPath();

@@ -28,6 +28,10 @@ namespace StockFiler.ViewModels
         /// The entry of the folder list whose name or extension box is open.
         /// </summary>
         FDInfo renamingFDInfo;
+        /// <summary>
+        /// The shortcut that began a Ctrl+Shift+M range.
+        /// </summary>
+        string selectRangeFrom;
 
         public MainViewModel()
         {
@@ -64,10 +68,13 @@ namespace StockFiler.ViewModels
 
         #region Lists of the tab shown
         private int _tabIndex;
+        /// <summary>
+        /// Switching to a tab reads its folder again: another tab may have changed it.
+        /// </summary>
         public int TabIndex
         {
             get { return _tabIndex; }
-            private set { SetProperty(ref _tabIndex, value); Refresh(); }
+            private set { SetProperty(ref _tabIndex, value); CurrentDirectory.Update(); Refresh(); }
         }
         public string TabText => string.Join(" ", Enumerable.Range(0, TAB_NUM).Select(i => i == TabIndex ? $"[{i + 1}]" : $"{i + 1}"));
 
@@ -570,9 +577,17 @@ namespace StockFiler.ViewModels
                 case EnumStatus.SortDoneSelectInStock:
                 case EnumStatus.SortDoneSelectInFavorite:
                     break;
+                // The range runs from the entry just picked; the entries picked before stay.
                 case EnumStatus.SelectRangeFrom:
-                    list.SelectFileOrDirectory(acc);
+                    selectRangeFrom = acc;
+                    list.FDInfos.First(x => x.Acceralator == acc).IsSelect = true;
                     Status = EnumStatus.SelectRangeTo;
+                    break;
+                case EnumStatus.SelectRangeTo:
+                    int fromIndex = list.FDInfos.ToList().FindIndex(x => x.Acceralator == selectRangeFrom);
+                    int toIndex = list.FDInfos.ToList().FindIndex(x => x.Acceralator == acc);
+                    for (int i = Math.Min(fromIndex, toIndex); i <= Math.Max(fromIndex, toIndex); i++) list.FDInfos[i].IsSelect = true;
+                    Status = EnumStatus.None;
                     break;
                 default:
                     list.SelectRange(acc);
@@ -619,10 +634,14 @@ namespace StockFiler.ViewModels
             if (list.GetFullPathByAcceralator(acc, out string fullPath)) OpenFolder(fullPath);
         }
 
+        /// <summary>
+        /// A folder opened from another mode shows Folder mode, with the status and typed keys
+        /// reset as F1 does.
+        /// </summary>
         void OpenFolder(string fullPath)
         {
             CurrentDirectory.ChangeDirectoryOrOpenFileByFullPath(fullPath);
-            if (CurrentDirectory.FullPath == fullPath) Mode = EnumMode.Folder;
+            if (CurrentDirectory.FullPath == fullPath && Mode != EnumMode.Folder) ChangeMode(EnumMode.Folder);
         }
         #endregion
 
