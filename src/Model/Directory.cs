@@ -373,7 +373,8 @@ namespace StockFiler_MVVM.Model
         }
 
         /// <summary>
-        /// True if any stocked path is already listed here, compared by exact string.
+        /// True if the name (with its extension) of any stocked path is already listed here,
+        /// ignoring case as Windows does.
         /// </summary>
         public bool IsExistsSameNameFD(Stock stock)
         {
@@ -402,7 +403,7 @@ namespace StockFiler_MVVM.Model
         {
             foreach (FDInfo fdInfo in FDInfos)
             {
-                if (fdInfo.FullPath == fullPath)
+                if (string.Equals(fdInfo.Name + fdInfo.Extention, Path.GetFileName(fullPath), StringComparison.OrdinalIgnoreCase))
                 {
                     return true;
                 }

@@ -155,7 +155,10 @@ namespace StockFiler_MVVM.Model {
                 var formatString = Regex.Replace(outName, @"(?<forward>.*)/d{(?<format>.+)}(?<rear>.*)", "${format}");
 
                 //日付の部分を当日の日付で置き換える
-                outName = Regex.Replace(outName, @"(?<forward>.*)(/d){(?<format>.+)}(?<rear>.*)", "${forward}" + DateTime.Now.ToString(formatString) + "${rear}");
+                // Only where the name holds /d{...}: without it, formatString is the whole name.
+                if (Regex.IsMatch(outName, @"/d{.+}")) {
+                    outName = Regex.Replace(outName, @"(?<forward>.*)(/d){(?<format>.+)}(?<rear>.*)", "${forward}" + DateTime.Now.ToString(formatString) + "${rear}");
+                }
                 // A bare "/d" without braces falls back to the yyyyMMdd format.
                 outName = Regex.Replace(outName, @"(?<forward>.*)(/d)(?<rear>.*)", "${forward}" + DateTime.Now.ToString("yyyyMMdd") + "${rear}");
 
@@ -174,11 +177,13 @@ namespace StockFiler_MVVM.Model {
         }
 
         /// <summary>
-        /// Renames each stocked entry to its AfterName in the same folder.
+        /// Renames each stocked entry to its AfterName in the same folder; an entry whose name
+        /// stays the same is left as it is.
         /// </summary>
         public void Rename(List<RenameObject> output) {
             //リネーム開始
             for (int i = 0; i < FDInfos.Count; ++i) {
+                if (output[i].AfterName == output[i].BeforeName) continue;
                 string newFullPath = FDInfos[i].PathWithoutName + output[i].AfterName;
 
                 if (FDInfos[i].MyIcon == EnumIcon.Folder) {

@@ -179,9 +179,12 @@ public class JobTests
         // The favourite keeps its letter in its own list.
         Assert.Equal("a", m.favorite[3].FDInfos[0].Acceralator);
 
-        // A stocked entry that is already in the folder, or a folder above it, is refused.
+        // A stocked entry that is already in the folder, one of the same name from elsewhere (in
+        // any case), or a folder above it, is refused.
         m.stock[1].AddByFullPath(there);
         Assert.True(dir.IsExistsSameNameFD(m.stock[1]));
+        m.stock[4].AddByFullPath(t.File("X.TXT"));
+        Assert.True(dir.IsExistsSameNameFD(m.stock[4]));
         m.stock[2].AddByFullPath(t.Docs);
         Assert.True(dir.IsSubDirectory(m.stock[2]));
 
@@ -276,6 +279,21 @@ public class JobTests
         Assert.True(File.Exists(expected[0]) && Directory.Exists(expected[1]));
         Assert.Equal(expected, Paths(stock));
         Assert.Equal(expected.Take(1), Paths(m.favorite[1]));
+    }
+
+    [Fact]
+    public void BatchRenameLeavesANameItDoesNotChangeAndReadsNoDateFormatFromIt()
+    {
+        using var t = new TestFolder();
+        string a = t.File("old_a.txt"), kept = t.Folder("Bob's 100% photos"), b = t.File("old_b.txt");
+        var stock = new Manager().stock[0];
+        stock.Add(new[] { a, kept, b });
+
+        var output = stock.CreateRenameObjects("old", "new");
+        Assert.Equal(new[] { "new_a.txt", "Bob's 100% photos", "new_b.txt" }, output.Select(x => x.AfterName));
+        stock.Rename(output);
+        Assert.Equal(new[] { Path.Combine(t.Docs, "new_a.txt"), kept, Path.Combine(t.Docs, "new_b.txt") }, Paths(stock));
+        Assert.True(File.Exists(Path.Combine(t.Docs, "new_b.txt")) && Directory.Exists(kept));
     }
 
     [Fact]

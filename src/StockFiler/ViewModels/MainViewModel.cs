@@ -32,6 +32,10 @@ namespace StockFiler.ViewModels
         /// The shortcut that began a Ctrl+Shift+M range.
         /// </summary>
         string selectRangeFrom;
+        /// <summary>
+        /// The path of the entry dragged from the main list while the drag lasts; null otherwise.
+        /// </summary>
+        string draggedPath;
 
         public MainViewModel()
         {
@@ -40,7 +44,7 @@ namespace StockFiler.ViewModels
             KeyDown = OnKeyDown;
             ResetScrollPositionCallback = () => ScrollPosition = 0;
             ClickCallBack = acc => Run(() => { KeyBuffer = acc; ProcessKeyBuffer(); });
-            DoDragCallBack = (element, fullPath) => { };
+            DoDragCallBack = (element, fullPath) => draggedPath = fullPath;
             StockDropCallback = files => Run(() => Stock.Add(files));
             FolderDropCallback = files => Run(() => OnFolderDrop(files));
             RenameCallBack = OnRename;
@@ -411,8 +415,8 @@ namespace StockFiler.ViewModels
             else if (key == Key.C) ShownList.CopyPath();
             else if (key == Key.V && Clipboard.ContainsFileDropList())
             {
-                CurrentDirectory.PasteFromClipboard(Clipboard.GetFileDropList());
-                CurrentDirectory.Update();
+                var files = Clipboard.GetFileDropList();
+                CopyOrMoveInto(files.Cast<string>().ToArray(), () => CurrentDirectory.PasteFromClipboard(files));
             }
         }
 
@@ -692,10 +696,12 @@ namespace StockFiler.ViewModels
 
         #region Copy and move
         /// <summary>
-        /// Files dropped on the folder list are copied there, or moved with Shift held.
+        /// Files dropped on the folder list are copied there, or moved with Shift held; the list's
+        /// own entry dropped back onto it does nothing.
         /// </summary>
         void OnFolderDrop(string[] files)
         {
+            if (files.Contains(draggedPath)) return;
             bool move = Keyboard.Modifiers == ModifierKeys.Shift;
             CopyOrMoveInto(files, () =>
             {
@@ -705,8 +711,8 @@ namespace StockFiler.ViewModels
         }
 
         /// <summary>
-        /// Refused when a folder among the paths is the shown folder or one above it, or an entry
-        /// already lies in it.
+        /// Refused when a folder among the paths is the shown folder or one above it, or an entry of
+        /// the same name already lies in it. Ctrl+P, Ctrl+V and the drops all come through here.
         /// </summary>
         void CopyOrMoveInto(string[] fullPathes, Action copyOrMove)
         {

@@ -8,11 +8,17 @@ namespace StockFiler_MVVM.Views.Behaviors
 {
     /// <summary>
     /// Attached behaviour for TextBlocks: a left-button drag reports the item's path to the DoDrag
-    /// callback, then starts a file drag offering Copy or Move.
+    /// callback, then starts a file drag offering Copy or Move, and reports null when it ends.
     /// </summary>
     class DoDragDropBehavior
     {
         // Execute d&d
+
+        /// <summary>
+        /// Where the left button went down; a shorter move than the system's drag distance is
+        /// still a click.
+        /// </summary>
+        private static Point pressPoint;
 
         public static readonly DependencyProperty DoDragProperty = DependencyProperty.RegisterAttached("DoDrag", typeof(Action<DependencyObject, string>), typeof(DoDragDropBehavior), new PropertyMetadata(null, DoDragPropertyChanged));
 
@@ -30,12 +36,19 @@ namespace StockFiler_MVVM.Views.Behaviors
             // run more than once per move.
             if (e.NewValue != null)
             {
+                uiElement.PreviewMouseLeftButtonDown += OnMouseDown;
                 uiElement.PreviewMouseMove += OnMouseMove;
             }
             else
             {
+                uiElement.PreviewMouseLeftButtonDown -= OnMouseDown;
                 uiElement.PreviewMouseMove -= OnMouseMove;
             }
+        }
+
+        private static void OnMouseDown(object sender, MouseButtonEventArgs e)
+        {
+            pressPoint = e.GetPosition(null);
         }
 
         private static void OnMouseMove(object sender, MouseEventArgs e)
@@ -47,9 +60,11 @@ namespace StockFiler_MVVM.Views.Behaviors
                 return;
             }
 
-            // PreviewMouseMove fires for any movement; only moves with the left button held start
-            // a drag.
-            if (e.LeftButton == MouseButtonState.Pressed)
+            // PreviewMouseMove fires for any movement; only moves with the left button held, as
+            // far as the system's drag distance, start a drag.
+            Vector moved = e.GetPosition(null) - pressPoint;
+            if (e.LeftButton == MouseButtonState.Pressed
+                && (Math.Abs(moved.X) >= SystemParameters.MinimumHorizontalDragDistance || Math.Abs(moved.Y) >= SystemParameters.MinimumVerticalDragDistance))
             {
                 var fathomerItem = GetDoDrag(textBlock);
                 // The TextBlock's DataContext must be an FDInfo; the callback is invoked before
@@ -62,6 +77,7 @@ namespace StockFiler_MVVM.Views.Behaviors
 
                 // DoDragDrop blocks until the drop completes or is cancelled.
                 DragDrop.DoDragDrop(textBlock, data, DragDropEffects.Copy | DragDropEffects.Move);
+                fathomerItem(textBlock, null);
 
             }
 
