@@ -87,8 +87,8 @@ namespace StockFiler_MVVM.Model
 
         /// <summary>
         /// Renames the one entry currently being edited. The name case keeps the extension, and the
-        /// extension case keeps the base name. The text typed is recorded for repeat-rename before
-        /// the move happens.
+        /// extension case keeps the base name. The text typed is recorded for repeat-rename once
+        /// the move is done, so a rename that fails leaves the last one to repeat.
         /// </summary>
         public bool renameIndividual(string textBoxText)
         {
@@ -104,7 +104,6 @@ namespace StockFiler_MVVM.Model
                     {
                         return false;
                     }
-                    RepeatRename.CreateDiffString(FDInfos[i].Name, textBoxText);
                     if (File.GetAttributes(FDInfos[i].FullPath).HasFlag(FileAttributes.Directory))
                     {
                         Directory.Move(FDInfos[i].FullPath, parentPath);
@@ -113,6 +112,7 @@ namespace StockFiler_MVVM.Model
                     {
                         File.Move(FDInfos[i].FullPath, parentPath);
                     }
+                    RepeatRename.CreateDiffString(FDInfos[i].Name, textBoxText);
 
                     // Listeners receive the old and new full paths. This list itself is not
                     // changed here.
@@ -125,7 +125,6 @@ namespace StockFiler_MVVM.Model
                 {
                     string parentPath = Directory.GetParent(FDInfos[i].FullPath).FullName;
                     parentPath = parentPath + "\\" + FDInfos[i].Name + textBoxText;
-                    RepeatRename.CreateDiffString(FDInfos[i].Extention, textBoxText);
                     if (File.GetAttributes(FDInfos[i].FullPath).HasFlag(FileAttributes.Directory))
                     {
                         Directory.Move(FDInfos[i].FullPath, parentPath);
@@ -134,6 +133,7 @@ namespace StockFiler_MVVM.Model
                     {
                         File.Move(FDInfos[i].FullPath, parentPath);
                     }
+                    RepeatRename.CreateDiffString(FDInfos[i].Extention, textBoxText);
                     NameChanged?.Invoke(FDInfos[i].FullPath, parentPath);
                     return true;
                 }
@@ -326,6 +326,7 @@ namespace StockFiler_MVVM.Model
                 return false;
             }
             OpenWithWindow window = new OpenWithWindow();
+            window.Owner = Application.Current.MainWindow;
             OpenWithViewModel viewModel = new OpenWithViewModel(manager.exeManager, fullPath);
             window.DataContext = viewModel;
             window.ShowDialog();

@@ -5,6 +5,7 @@ using System.Text.RegularExpressions;
 using StockFiler_MVVM.Views;
 using StockFiler_MVVM.ViewModels;
 using System.IO;
+using System.Windows;
 
 namespace StockFiler_MVVM.Model {
     /// <summary>
@@ -114,6 +115,7 @@ namespace StockFiler_MVVM.Model {
 
             //リネーム前リネーム後ウィンドウ
             ConfirmRenameWindow w = new ConfirmRenameWindow();
+            w.Owner = Application.Current.MainWindow;
             ConfirmRenameWindowViewModel c = new ConfirmRenameWindowViewModel(output);
             w.DataContext = c;
 

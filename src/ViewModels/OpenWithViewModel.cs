@@ -169,7 +169,8 @@ namespace StockFiler_MVVM.ViewModels
                 {
                     try
                     {
-                        Process.Start(_exeManager.exeFiles[i].Path, ExecutedFilePath);
+                        // The path goes as one argument, spaces and all.
+                        Process.Start(_exeManager.exeFiles[i].Path, new[] { ExecutedFilePath });
                     }
                     catch (Win32Exception e)
                     {

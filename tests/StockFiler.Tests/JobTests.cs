@@ -214,6 +214,11 @@ public class JobTests
         Assert.True(File.Exists(newA) && !File.Exists(a));
         Assert.Equal(new[] { newA }, Paths(m.stock[1]));
 
+        // A rename that fails (the name is taken) leaves the last one done to repeat.
+        dir.Update();
+        dir.FDInfos.Single(x => x.FullPath == b).NameSelectMode = FDInfo.EnumNameSelectMode.DuringRename;
+        Assert.ThrowsAny<IOException>(() => dir.renameIndividual("new_a"));
+
         Assert.True(dir.RepeatRenameByAcceralator(Acc(dir, b)));
         string newB = t.Docs + "\\" + "new_b.txt";
         Assert.True(File.Exists(newB));

@@ -29,6 +29,13 @@ namespace StockFiler.ViewModels
         /// </summary>
         FDInfo renamingFDInfo;
         /// <summary>
+        /// Whether that box is the name's or the extension's, and where its caret went; both go to
+        /// RepeatRename only with a rename that is done.
+        /// </summary>
+        bool renameByName;
+        EnumNameSelectMode renameSelectMode;
+        bool renamed;
+        /// <summary>
         /// The shortcut that began a Ctrl+Shift+M range.
         /// </summary>
         string selectRangeFrom;
@@ -319,13 +326,20 @@ namespace StockFiler.ViewModels
             if (renamingFDInfo is null) return false;
             if (key == Key.Return)
             {
+                // renameIndividual makes the repeat's diff with this box's mode; the mode recorded
+                // before comes back when nothing was renamed.
+                var previous = (RepeatRename.PreviousSelectMode, RepeatRename.PreviousSelectModeIsByName);
+                (RepeatRename.PreviousSelectMode, RepeatRename.PreviousSelectModeIsByName) = (renameSelectMode, renameByName);
+                renamed = false;
                 // The behaviour hands the box's text to RenameCallBack when the entry is
                 // DuringRename.
                 SetRenameMode(EnumNameSelectMode.DuringRename);
+                if (!renamed) (RepeatRename.PreviousSelectMode, RepeatRename.PreviousSelectModeIsByName) = previous;
                 EndRename();
                 CurrentDirectory.Update();
             }
-            else if (key == Key.Escape) EndRename();
+            // The folder is read again, so the row drops the cancelled text.
+            else if (key == Key.Escape) { EndRename(); CurrentDirectory.Update(); }
             else return false;
             return true;
         }
@@ -654,14 +668,14 @@ namespace StockFiler.ViewModels
         {
             if (Mode != EnumMode.Folder) return;
             renamingFDInfo = CurrentDirectory.FDInfos.First(x => x.Acceralator == acc);
-            RepeatRename.PreviousSelectMode = mode;
-            RepeatRename.PreviousSelectModeIsByName = byName;
+            renameByName = byName;
+            renameSelectMode = mode;
             SetRenameMode(mode);
         }
 
         void SetRenameMode(EnumNameSelectMode mode)
         {
-            if (RepeatRename.PreviousSelectModeIsByName) renamingFDInfo.NameSelectMode = mode;
+            if (renameByName) renamingFDInfo.NameSelectMode = mode;
             else renamingFDInfo.ExtentionSelectMode = mode;
         }
 
@@ -675,7 +689,7 @@ namespace StockFiler.ViewModels
         {
             try
             {
-                CurrentDirectory.renameIndividual(text);
+                renamed = CurrentDirectory.renameIndividual(text);
             }
             catch (Exception ex)
             {

@@ -22,6 +22,15 @@ namespace StockFiler_MVVM.Views.Behaviors
             if (targetBorder is null) return;
             // The values are boxed, so this compares references, not enum values.
             if (e.OldValue == e.NewValue) return;
+            // The first mode is bound before layout: the buttons are measured once the border is
+            // loaded.
+            if (!targetBorder.IsLoaded)
+            {
+                RoutedEventHandler onLoaded = null;
+                onLoaded = (s, a) => { targetBorder.Loaded -= onLoaded; onModePropertyChanged(d, e); };
+                targetBorder.Loaded += onLoaded;
+                return;
+            }
 
             var nameoparent = LogicalTreeHelper.GetParent(targetBorder);
             var descendants = nameoparent.Descendants<SidePanelButton>();
