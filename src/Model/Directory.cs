@@ -125,6 +125,11 @@ namespace StockFiler_MVVM.Model
                 {
                     string parentPath = Directory.GetParent(FDInfos[i].FullPath).FullName;
                     parentPath = parentPath + "\\" + FDInfos[i].Name + textBoxText;
+                    // As for the name: an unchanged extension renames nothing.
+                    if (FDInfos[i].FullPath.ToUpper() == parentPath.ToUpper())
+                    {
+                        return false;
+                    }
                     if (File.GetAttributes(FDInfos[i].FullPath).HasFlag(FileAttributes.Directory))
                     {
                         Directory.Move(FDInfos[i].FullPath, parentPath);

@@ -60,8 +60,8 @@ namespace StockFiler_MVVM.Model
         /// </summary>
         public static BitmapSource CreateBitmapSource(string path)
         {
-            Icon icon = Icon.ExtractAssociatedIcon(path);
-            Bitmap bmp = icon.ToBitmap();
+            using Icon icon = Icon.ExtractAssociatedIcon(path);
+            using Bitmap bmp = icon.ToBitmap();
             float ratio = System.Math.Min(IconWidth / (float)bmp.Width, IconHeight / (float)bmp.Height);
             using (Bitmap low_quality = new Bitmap(IconWidth, IconHeight))
             {

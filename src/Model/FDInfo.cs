@@ -31,8 +31,8 @@ namespace StockFiler_MVVM.Model {
             get {
                 int index = FullPath.LastIndexOf(".");
 
-                // A path with no dot, or one starting with a dot, is returned whole.
-                if (index == -1 || FullPath[0] == '.') return FullPath;
+                // A path with no dot, or one whose name starts with its only dot, is returned whole.
+                if (index == -1 || index == FullPath.LastIndexOf('\\') + 1) return FullPath;
                 // 拡張子のみの場合もパスを返す
 
                 return FullPath.Substring(0, index);

@@ -40,7 +40,7 @@ namespace StockFiler_MVVM.Model {
             }
 
             //規定数を越えたら最後尾(最古のもの)を削除
-            if (FDInfos.Count >= FDInfosCountLimit) {
+            if (FDInfos.Count > FDInfosCountLimit) {
                 FDInfos.RemoveAt(FDInfos.Count - 1);
             }
 

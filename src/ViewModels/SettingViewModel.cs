@@ -147,7 +147,7 @@ namespace StockFiler_MVVM.ViewModels
             else if (focusedComboBox is not null)
             {
                 if (e.Key == Key.Escape || e.Key == Key.Return) { SelectAcceralator = string.Empty; e.Handled = true; }
-                else if (e.Key == Key.J) { if (focusedComboBox.SelectedIndex <= focusedComboBox.Items.Count) focusedComboBox.SelectedIndex++; }
+                else if (e.Key == Key.J) { if (focusedComboBox.SelectedIndex < focusedComboBox.Items.Count - 1) focusedComboBox.SelectedIndex++; }
                 else if (e.Key == Key.K && focusedComboBox.SelectedIndex >= 1) { focusedComboBox.SelectedIndex--; }
             }
             else if (focusedButton is not null)

@@ -1,4 +1,3 @@
-using StockFiler_MVVM.Views.Behaviors;
 using System.Windows;
 
 namespace StockFiler.Views
@@ -11,13 +10,8 @@ namespace StockFiler.Views
         public MainView()
         {
             InitializeComponent();
-            // AddressBarScrollBehavior hooks the window's resizing, so it is attached once the
-            // address bar sits in the window; the window takes the keys from the start.
-            Loaded += (s, e) =>
-            {
-                AddressBarScrollBehavior.SetAutoScroll(AddressBarScrollViewer, true);
-                Focus();
-            };
+            // The window takes the keys from the start.
+            Loaded += (s, e) => Focus();
         }
     }
 }

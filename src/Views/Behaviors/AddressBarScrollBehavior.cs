@@ -24,9 +24,17 @@ namespace StockFiler_MVVM.Views.Behaviors
             if (null == scrollViewer)
                 return;
 
-            Window w = Window.GetWindow(scrollViewer);
-            // Keeps the right end of the address bar in view whenever the window is resized.
-            w.SizeChanged += (s, ea) => scrollViewer.ScrollToRightEnd();
+            // Keeps the right end of the address bar in view whenever the window resizes it. The
+            // scroll viewer's own resizing needs no window, so the property can be set in markup;
+            // false unhooks it, and setting it again hooks it once.
+            scrollViewer.SizeChanged -= onSizeChanged;
+            if ((bool)e.NewValue)
+                scrollViewer.SizeChanged += onSizeChanged;
+        }
+
+        private static void onSizeChanged(object sender, SizeChangedEventArgs e)
+        {
+            ((ScrollViewer)sender).ScrollToRightEnd();
         }
 
         public static bool GetAutoScroll(DependencyObject target)

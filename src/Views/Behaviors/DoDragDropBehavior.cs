@@ -32,10 +32,12 @@ namespace StockFiler_MVVM.Views.Behaviors
                 return;
             }
 
-            // Setting a new non-null callback over an old one subscribes again, so the handler can
-            // run more than once per move.
+            // A new non-null callback over an old one unhooks the old handlers first, so each
+            // runs once per move.
             if (e.NewValue != null)
             {
+                uiElement.PreviewMouseLeftButtonDown -= OnMouseDown;
+                uiElement.PreviewMouseMove -= OnMouseMove;
                 uiElement.PreviewMouseLeftButtonDown += OnMouseDown;
                 uiElement.PreviewMouseMove += OnMouseMove;
             }

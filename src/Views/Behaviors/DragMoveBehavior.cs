@@ -1,5 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Input;
 
 namespace StockFiler_MVVM.Views.Behaviors
 {
@@ -20,10 +21,19 @@ namespace StockFiler_MVVM.Views.Behaviors
             }
 
 
-            // The handler is added on every change, including a change back to false, and never
-            // removed. DragMove needs the element to sit in a Window with the left button down.
-            uiElement.MouseLeftButtonDown += (s, ea) => { Window.GetWindow(uiElement).DragMove(); };
+            // One handler while the property is true, none while it is false. DragMove needs the
+            // element to sit in a Window with the left button down.
+            uiElement.MouseLeftButtonDown -= onMouseLeftButtonDown;
+            if ((bool)e.NewValue)
+            {
+                uiElement.MouseLeftButtonDown += onMouseLeftButtonDown;
+            }
 
+        }
+
+        private static void onMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        {
+            Window.GetWindow((DependencyObject)sender).DragMove();
         }
 
         public static bool GetDragMove(DependencyObject target)

@@ -21,16 +21,18 @@ namespace StockFiler_MVVM.Views.Behaviors {
         }
 
         /// <summary>
-        /// Each change of KeyBindMode, even back to false, adds one more handler, so toggling it
-        /// twice makes each key fire the callback twice. The target must be a Window, or the cast
-        /// gives null and the next line throws.
+        /// True hooks one handler, however often it is set; false unhooks it. The target must be a
+        /// Window, or the cast gives null and the next line throws.
         /// </summary>
         static void onKeyBindModePropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e) {
             if (DesignerProperties.GetIsInDesignMode(d)) {
                 return;
             }
             (d as Window).Focusable = true;
-            (d as Window).PreviewKeyDown += onKeyDown;
+            (d as Window).PreviewKeyDown -= onKeyDown;
+            if ((bool)e.NewValue) {
+                (d as Window).PreviewKeyDown += onKeyDown;
+            }
         }
 
         /// <summary>

@@ -1,3 +1,4 @@
+using System;
 using System.Windows;
 using System.Windows.Controls;
 
@@ -21,7 +22,8 @@ namespace StockFiler_MVVM.Views.Behaviors {
 
         /// <summary>
         /// Minimises the window when the property is true. It also makes the window borderless and
-        /// topmost, and setting false restores nothing.
+        /// topmost until the user brings it back; then its style and topmost flag are put back.
+        /// Setting false does nothing more.
         /// </summary>
         static void OnIsMinimizeChanged(DependencyObject d, DependencyPropertyChangedEventArgs e) {
             var window = d as Window;
@@ -30,6 +32,19 @@ namespace StockFiler_MVVM.Views.Behaviors {
             }
 
             if ((bool)e.NewValue) {
+                var backup = new BackupState {
+                    WindowStyle = window.WindowStyle,
+                    WindowState = window.WindowState,
+                    TopMost = window.Topmost
+                };
+                EventHandler restore = null;
+                restore = (s, ea) => {
+                    if (window.WindowState == WindowState.Minimized) return;
+                    window.StateChanged -= restore;
+                    window.WindowStyle = backup.WindowStyle;
+                    window.Topmost = backup.TopMost;
+                };
+                window.StateChanged += restore;
                 window.WindowStyle = WindowStyle.None;
                 window.WindowState = WindowState.Minimized;
                 window.Topmost = true;
