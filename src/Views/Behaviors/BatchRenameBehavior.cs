@@ -17,7 +17,7 @@ namespace StockFiler_MVVM.Views.Behaviors
         /// </summary>
         public static readonly DependencyProperty isTextSelectProperty =
            DependencyProperty.RegisterAttached("isTextSelect", typeof(bool), typeof(BatchRenameBehavior),
-               new PropertyMetadata(false, IsNameSelectpropertyChanged));
+               new PropertyMetadata(false, IsTextSelectPropertyChanged));
 
         public static bool GetisTextSelect(DependencyObject target)
         {
@@ -29,7 +29,7 @@ namespace StockFiler_MVVM.Views.Behaviors
             target.SetValue(isTextSelectProperty, value);
         }
 
-        private static void IsNameSelectpropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        private static void IsTextSelectPropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             TextBox tb = d as TextBox;
             if (tb == null)

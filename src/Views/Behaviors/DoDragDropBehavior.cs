@@ -68,18 +68,18 @@ namespace StockFiler_MVVM.Views.Behaviors
             if (e.LeftButton == MouseButtonState.Pressed
                 && (Math.Abs(moved.X) >= SystemParameters.MinimumHorizontalDragDistance || Math.Abs(moved.Y) >= SystemParameters.MinimumVerticalDragDistance))
             {
-                var fathomerItem = GetDoDrag(textBlock);
+                var doDrag = GetDoDrag(textBlock);
                 // The TextBlock's DataContext must be an FDInfo; the callback is invoked before
                 // the drag begins.
                 FDInfo fDInfo = textBlock.DataContext as FDInfo;
 
-                fathomerItem(textBlock, fDInfo.FullPath);
+                doDrag(textBlock, fDInfo.FullPath);
 
                 DataObject data = new DataObject(DataFormats.FileDrop, new string[] { fDInfo.FullPath });
 
                 // DoDragDrop blocks until the drop completes or is cancelled.
                 DragDrop.DoDragDrop(textBlock, data, DragDropEffects.Copy | DragDropEffects.Move);
-                fathomerItem(textBlock, null);
+                doDrag(textBlock, null);
 
             }
 

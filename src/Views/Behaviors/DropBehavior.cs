@@ -44,8 +44,8 @@ namespace StockFiler_MVVM.Views.Behaviors
             {
                 return;
             }
-            var depositoryDrop = GetDropCallback(itemsControl);
-            depositoryDrop(files);
+            var dropCallback = GetDropCallback(itemsControl);
+            dropCallback(files);
 
 
         }

@@ -10,7 +10,7 @@ namespace StockFiler_MVVM.Views.Behaviors {
         #region ファイル名部分
         public static readonly DependencyProperty NameSelectModeProperty =
             DependencyProperty.RegisterAttached("NameSelectMode", typeof(EnumNameSelectMode), typeof(RenameIndividualBehavior),
-                new PropertyMetadata(EnumNameSelectMode.NotSelect, new PropertyChangedCallback(onNameIsSelectChanged)));
+                new PropertyMetadata(EnumNameSelectMode.NotSelect, new PropertyChangedCallback(onNameSelectModeChanged)));
 
         /// <summary>
         /// One static field is shared by every TextBox. The RenameCallBack set most recently on any
@@ -32,7 +32,7 @@ namespace StockFiler_MVVM.Views.Behaviors {
         /// the box as it is. Any other value moves focus to the parent panel and hides the box
         /// read-only.
         /// </summary>
-        static void onNameIsSelectChanged(DependencyObject d, DependencyPropertyChangedEventArgs e) {
+        static void onNameSelectModeChanged(DependencyObject d, DependencyPropertyChangedEventArgs e) {
             TextBox textBox = d as TextBox;
             if (textBox is null) { return; }
 
@@ -71,23 +71,23 @@ namespace StockFiler_MVVM.Views.Behaviors {
         #endregion
 
         #region ファイル拡張子部分
-        public static readonly DependencyProperty ExtentionIsSelectProperty =
+        public static readonly DependencyProperty ExtentionSelectModeProperty =
             DependencyProperty.RegisterAttached("ExtentionSelectMode", typeof(EnumNameSelectMode), typeof(RenameIndividualBehavior),
-                new PropertyMetadata(EnumNameSelectMode.NotSelect, new PropertyChangedCallback(onExtentionIsSelect)));
+                new PropertyMetadata(EnumNameSelectMode.NotSelect, new PropertyChangedCallback(onExtentionSelectModeChanged)));
 
         public static EnumNameSelectMode GetExtentionSelectMode(DependencyObject target) {
-            return (EnumNameSelectMode)target.GetValue(ExtentionIsSelectProperty);
+            return (EnumNameSelectMode)target.GetValue(ExtentionSelectModeProperty);
         }
 
         public static void SetExtentionSelectMode(DependencyObject target, EnumNameSelectMode value) {
-            target.SetValue(ExtentionIsSelectProperty, value);
+            target.SetValue(ExtentionSelectModeProperty, value);
         }
 
         /// <summary>
         /// The extension box is never hidden here, unlike the name box. Leaving any edit mode also
         /// commits the text through the callback.
         /// </summary>
-        static void onExtentionIsSelect(DependencyObject d, DependencyPropertyChangedEventArgs e) {
+        static void onExtentionSelectModeChanged(DependencyObject d, DependencyPropertyChangedEventArgs e) {
             TextBox textBox = d as TextBox;
             if (textBox is null) { return; }
 

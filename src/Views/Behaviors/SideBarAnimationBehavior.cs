@@ -32,27 +32,27 @@ namespace StockFiler_MVVM.Views.Behaviors
                 return;
             }
 
-            var nameoparent = LogicalTreeHelper.GetParent(targetBorder);
-            var descendants = nameoparent.Descendants<SidePanelButton>();
+            var parent = LogicalTreeHelper.GetParent(targetBorder);
+            var descendants = parent.Descendants<SidePanelButton>();
             if (descendants is null) return;
 
             // Casting the boxed enum to int requires the enum order to match the order of the
             // side-panel buttons under the same parent.
             var oldIndex = (int)e.OldValue;
             var newIndex = (int)e.NewValue;
-            var sideElementHeight = descendants.ToList()[oldIndex].TranslatePoint(new Point(0, 0), (UIElement)nameoparent);
-            var nowElementHeight = descendants.ToList()[newIndex].TranslatePoint(new Point(0, 0), (UIElement)nameoparent);
+            var oldButtonPosition = descendants.ToList()[oldIndex].TranslatePoint(new Point(0, 0), (UIElement)parent);
+            var newButtonPosition = descendants.ToList()[newIndex].TranslatePoint(new Point(0, 0), (UIElement)parent);
 
-            var ta = new DoubleAnimation
+            var animation = new DoubleAnimation
             {
-                From = sideElementHeight.Y,
-                To = nowElementHeight.Y,
+                From = oldButtonPosition.Y,
+                To = newButtonPosition.Y,
                 Duration = TimeSpan.FromMilliseconds(300),
             };
             // A fresh transform on each change restarts the animation from the old button's offset
             // instead of the current position.
             targetBorder.RenderTransform = new TranslateTransform();
-            targetBorder.RenderTransform.BeginAnimation(TranslateTransform.YProperty, ta);
+            targetBorder.RenderTransform.BeginAnimation(TranslateTransform.YProperty, animation);
         }
 
         /// <summary>
