@@ -20,10 +20,8 @@ namespace StockFiler_MVVM.Model
             {
                 items.Add(new AddressBarItem(FullPath));
                 DirectoryInfo parent=Directory.GetParent(FullPath);
-                int count = 0;
                 while (true)
                 {
-                    ++count;
                     if (parent==null)
                     {
                         break;
@@ -51,8 +49,8 @@ namespace StockFiler_MVVM.Model
             {
                 // Numbers run in reverse, so the current folder is always 0 and the root gets the
                 // highest number.
-                int y = items.Count - i - 1;
-                items[i].Acceralator = y.ToString().PadLeft(digit,'0');
+                int number = items.Count - i - 1;
+                items[i].Acceralator = number.ToString().PadLeft(digit,'0');
             }
         }
 

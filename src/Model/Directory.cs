@@ -97,26 +97,26 @@ namespace StockFiler_MVVM.Model
                 if (FDInfos[i].NameSelectMode == FDInfo.EnumNameSelectMode.DuringRename)
                 {
                     string parentPath = Directory.GetParent(FDInfos[i].FullPath).FullName;
-                    parentPath = parentPath + "\\" + textBoxText + FDInfos[i].Extention;
+                    string newFullPath = parentPath + "\\" + textBoxText + FDInfos[i].Extention;
                     // A name that differs only in letter case counts as unchanged, and nothing is
                     // renamed.
-                    if (FDInfos[i].FullPath.ToUpper() == parentPath.ToUpper())
+                    if (FDInfos[i].FullPath.ToUpper() == newFullPath.ToUpper())
                     {
                         return false;
                     }
                     if (File.GetAttributes(FDInfos[i].FullPath).HasFlag(FileAttributes.Directory))
                     {
-                        Directory.Move(FDInfos[i].FullPath, parentPath);
+                        Directory.Move(FDInfos[i].FullPath, newFullPath);
                     }
                     else
                     {
-                        File.Move(FDInfos[i].FullPath, parentPath);
+                        File.Move(FDInfos[i].FullPath, newFullPath);
                     }
                     RepeatRename.CreateDiffString(FDInfos[i].Name, textBoxText);
 
                     // Listeners receive the old and new full paths. This list itself is not
                     // changed here.
-                    NameChanged?.Invoke(FDInfos[i].FullPath, parentPath);
+                    NameChanged?.Invoke(FDInfos[i].FullPath, newFullPath);
 
                     return true;
                 }
@@ -124,22 +124,22 @@ namespace StockFiler_MVVM.Model
                 if (FDInfos[i].ExtentionSelectMode == FDInfo.EnumNameSelectMode.DuringRename)
                 {
                     string parentPath = Directory.GetParent(FDInfos[i].FullPath).FullName;
-                    parentPath = parentPath + "\\" + FDInfos[i].Name + textBoxText;
+                    string newFullPath = parentPath + "\\" + FDInfos[i].Name + textBoxText;
                     // As for the name: an unchanged extension renames nothing.
-                    if (FDInfos[i].FullPath.ToUpper() == parentPath.ToUpper())
+                    if (FDInfos[i].FullPath.ToUpper() == newFullPath.ToUpper())
                     {
                         return false;
                     }
                     if (File.GetAttributes(FDInfos[i].FullPath).HasFlag(FileAttributes.Directory))
                     {
-                        Directory.Move(FDInfos[i].FullPath, parentPath);
+                        Directory.Move(FDInfos[i].FullPath, newFullPath);
                     }
                     else
                     {
-                        File.Move(FDInfos[i].FullPath, parentPath);
+                        File.Move(FDInfos[i].FullPath, newFullPath);
                     }
                     RepeatRename.CreateDiffString(FDInfos[i].Extention, textBoxText);
-                    NameChanged?.Invoke(FDInfos[i].FullPath, parentPath);
+                    NameChanged?.Invoke(FDInfos[i].FullPath, newFullPath);
                     return true;
                 }
             }
@@ -167,32 +167,32 @@ namespace StockFiler_MVVM.Model
                     string parentPath = Directory.GetParent(fDInfo.FullPath).FullName;
                     // Example: DiffString "new_", RemoveLength 4, name "old_a.txt" gives
                     // "new_a.txt". If the name is shorter than RemoveLength, Substring throws.
-                    parentPath = parentPath + "\\" + RepeatRename.DiffString + fDInfo.Name.Substring(RepeatRename.RemoveLength, (fDInfo.Name.Length - RepeatRename.RemoveLength)) + fDInfo.Extention;
+                    string newFullPath = parentPath + "\\" + RepeatRename.DiffString + fDInfo.Name.Substring(RepeatRename.RemoveLength, (fDInfo.Name.Length - RepeatRename.RemoveLength)) + fDInfo.Extention;
                     if (File.GetAttributes(fDInfo.FullPath).HasFlag(FileAttributes.Directory))
                     {
-                        Directory.Move(fDInfo.FullPath, parentPath);
+                        Directory.Move(fDInfo.FullPath, newFullPath);
                     }
                     else
                     {
-                        File.Move(fDInfo.FullPath, parentPath);
+                        File.Move(fDInfo.FullPath, newFullPath);
                     }
-                    NameChanged?.Invoke(fDInfo.FullPath, parentPath);
+                    NameChanged?.Invoke(fDInfo.FullPath, newFullPath);
                 }
 
                 else if (RepeatRename.PreviousSelectMode == FDInfo.EnumNameSelectMode.SelectEnd)
                 {
                     FDInfo fDInfo = new FDInfo(fullPath);
                     string parentPath = Directory.GetParent(fDInfo.FullPath).FullName;
-                    parentPath = parentPath + "\\" + fDInfo.Name.Substring(0, (fDInfo.Name.Length - RepeatRename.RemoveLength)) + RepeatRename.DiffString + fDInfo.Extention;
+                    string newFullPath = parentPath + "\\" + fDInfo.Name.Substring(0, (fDInfo.Name.Length - RepeatRename.RemoveLength)) + RepeatRename.DiffString + fDInfo.Extention;
                     if (File.GetAttributes(fDInfo.FullPath).HasFlag(FileAttributes.Directory))
                     {
-                        Directory.Move(fDInfo.FullPath, parentPath);
+                        Directory.Move(fDInfo.FullPath, newFullPath);
                     }
                     else
                     {
-                        File.Move(fDInfo.FullPath, parentPath);
+                        File.Move(fDInfo.FullPath, newFullPath);
                     }
-                    NameChanged?.Invoke(fDInfo.FullPath, parentPath);
+                    NameChanged?.Invoke(fDInfo.FullPath, newFullPath);
                 }
 
             }
@@ -206,16 +206,16 @@ namespace StockFiler_MVVM.Model
                     // extension's letters.
                     string _extention = fDInfo.Extention.Replace(".", "");
                     string parentPath = Directory.GetParent(fDInfo.FullPath).FullName;
-                    parentPath = parentPath + "\\" + fDInfo.Name + "." + RepeatRename.DiffString + _extention.Substring(RepeatRename.RemoveLength, (_extention.Length - RepeatRename.RemoveLength));
+                    string newFullPath = parentPath + "\\" + fDInfo.Name + "." + RepeatRename.DiffString + _extention.Substring(RepeatRename.RemoveLength, (_extention.Length - RepeatRename.RemoveLength));
                     if (File.GetAttributes(fDInfo.FullPath).HasFlag(FileAttributes.Directory))
                     {
-                        Directory.Move(fDInfo.FullPath, parentPath);
+                        Directory.Move(fDInfo.FullPath, newFullPath);
                     }
                     else
                     {
-                        File.Move(fDInfo.FullPath, parentPath);
+                        File.Move(fDInfo.FullPath, newFullPath);
                     }
-                    NameChanged?.Invoke(fDInfo.FullPath, parentPath);
+                    NameChanged?.Invoke(fDInfo.FullPath, newFullPath);
                 }
 
                 else if (RepeatRename.PreviousSelectMode == FDInfo.EnumNameSelectMode.SelectEnd)
@@ -223,16 +223,16 @@ namespace StockFiler_MVVM.Model
                     FDInfo fDInfo = new FDInfo(fullPath);
                     string _extention = fDInfo.Extention.Replace(".", "");
                     string parentPath = Directory.GetParent(fDInfo.FullPath).FullName;
-                    parentPath = parentPath + "\\" + fDInfo.Name + "." + _extention.Substring(0, (_extention.Length - RepeatRename.RemoveLength)) + RepeatRename.DiffString;
+                    string newFullPath = parentPath + "\\" + fDInfo.Name + "." + _extention.Substring(0, (_extention.Length - RepeatRename.RemoveLength)) + RepeatRename.DiffString;
                     if (File.GetAttributes(fDInfo.FullPath).HasFlag(FileAttributes.Directory))
                     {
-                        Directory.Move(fDInfo.FullPath, parentPath);
+                        Directory.Move(fDInfo.FullPath, newFullPath);
                     }
                     else
                     {
-                        File.Move(fDInfo.FullPath, parentPath);
+                        File.Move(fDInfo.FullPath, newFullPath);
                     }
-                    NameChanged?.Invoke(fDInfo.FullPath, parentPath);
+                    NameChanged?.Invoke(fDInfo.FullPath, newFullPath);
                 }
             }
             return true;
@@ -637,7 +637,7 @@ namespace StockFiler_MVVM.Model
                 DirectoryInfo directoryInfo = new DirectoryInfo(fullPath);
                 // Enumerating the folder first means an unreadable folder throws here, before the
                 // current path is replaced.
-                DirectoryInfo[] directories = directoryInfo.GetDirectories();
+                directoryInfo.GetDirectories();
                 ChangeDirectory(fullPath);
             }
         }
@@ -681,8 +681,8 @@ namespace StockFiler_MVVM.Model
                 if (FDInfos[i].Acceralator == acceralator)
                 {
                     bool? dialogResult = ShowMessageWindow();
-                    // Only an explicit "No" cancels. A dialog closed without a result is null and
-                    // still deletes.
+                    // "No" cancels, and so does closing the dialog without an answer: ShowDialog
+                    // then gives false as well.
                     if (dialogResult == false)
                     {
                         return false;

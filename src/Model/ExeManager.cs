@@ -32,7 +32,7 @@ namespace StockFiler_MVVM.Model {
             AddWithoutException(System.Environment.GetFolderPath(Environment.SpecialFolder.Windows) + @"\System32\mspaint.exe");
             AddWithoutException(System.Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + @"\Programs\Microsoft VS Code\Code.exe");
             AddWithoutException(FindChromePath());
-            AddWithoutException(FindEdghPath());
+            AddWithoutException(FindEdgePath());
             AddWithoutException(@"C:\Program Files\Inkscape\bin\inkscape.exe");
         }
 
@@ -85,7 +85,7 @@ namespace StockFiler_MVVM.Model {
                     // below, index 27 of 30 becomes "bb".
                     int digitNumber = temp % 26;
                     temp /= 26;
-                    acceralator += ((char)(digitNumber + 97)).ToString();
+                    acceralator += ((char)(digitNumber + 'a')).ToString();
                 }
                 exeFiles[i].Acceralator = new string(acceralator.Reverse().ToArray());
             }
@@ -107,7 +107,7 @@ namespace StockFiler_MVVM.Model {
             return path;
         }
 
-        private string FindEdghPath() {
+        private string FindEdgePath() {
             string path = "";
 
             try {

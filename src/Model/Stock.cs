@@ -48,34 +48,34 @@ namespace StockFiler_MVVM.Model {
         }
 
         public override bool SelectRange(string acceralator) {
-            int selectedAccelerator1 = 0;//指定対象
-            int selectedAccelerator2 = 0;//ひとつ前の選択対象
-            bool flag = false;
+            int targetIndex = 0;//指定対象
+            int previousSelectIndex = 0;//ひとつ前の選択対象
+            bool isFound = false;
 
             //指定対象を探す。
             //ひとつ前の選択対象をの探す。
             for (int i = 0; i < FDInfos.Count; ++i) {
-                // selectedAccelerator2 ends up as the last selected item, or 0 when nothing is
+                // previousSelectIndex ends up as the last selected item, or 0 when nothing is
                 // selected, so the range then runs from the top of the list.
                 if (FDInfos[i].IsSelect) {
-                    selectedAccelerator2 = i;
+                    previousSelectIndex = i;
                 }
                 if (FDInfos[i].AcceralatorInStockPanel == acceralator) {
-                    selectedAccelerator1 = i;
-                    flag = true;
+                    targetIndex = i;
+                    isFound = true;
                 }
             }
-            if (!flag) return false;
+            if (!isFound) return false;
 
             // 指定対象とひとつ前の選択対象の大小比較
-            if (selectedAccelerator1 > selectedAccelerator2) {
-                int temp = selectedAccelerator1;
-                selectedAccelerator1 = selectedAccelerator2;
-                selectedAccelerator2 = temp;
+            if (targetIndex > previousSelectIndex) {
+                int temp = targetIndex;
+                targetIndex = previousSelectIndex;
+                previousSelectIndex = temp;
             }
 
             //選択対象の範囲にある全てのアイテムの選択フラグをオンにする。
-            for (int i = selectedAccelerator1; i <= selectedAccelerator2; ++i) {
+            for (int i = targetIndex; i <= previousSelectIndex; ++i) {
                 FDInfos[i].IsSelect = true;
             }
 
@@ -96,7 +96,7 @@ namespace StockFiler_MVVM.Model {
                     temp /= 26;
                     // The same base-26 scheme as ExeManager, but with 'A' to 'Z', so stock keys
                     // never clash with the lowercase ones.
-                    acceralator += ((char)(digitNumber + 65)).ToString();
+                    acceralator += ((char)(digitNumber + 'A')).ToString();
                 }
                 FDInfos[i].AcceralatorInStockPanel = new string(acceralator.Reverse().ToArray());
             }
@@ -114,13 +114,13 @@ namespace StockFiler_MVVM.Model {
             if (output == null) return false;
 
             //リネーム前リネーム後ウィンドウ
-            ConfirmRenameWindow w = new ConfirmRenameWindow();
-            w.Owner = Application.Current.MainWindow;
-            ConfirmRenameWindowViewModel c = new ConfirmRenameWindowViewModel(output);
-            w.DataContext = c;
+            ConfirmRenameWindow window = new ConfirmRenameWindow();
+            window.Owner = Application.Current.MainWindow;
+            ConfirmRenameWindowViewModel viewModel = new ConfirmRenameWindowViewModel(output);
+            window.DataContext = viewModel;
 
             //キャンセルならリネームしない
-            if (w.ShowDialog() == false) return false;
+            if (window.ShowDialog() == false) return false;
 
             Rename(output);
             return true;
