@@ -107,7 +107,7 @@ namespace StockFiler_MVVM.ViewModels
         /// </summary>
         public void onKeyDown(KeyEventArgs e)
         {
-            bool textBoxIsFocused = Keyboard.FocusedElement is TextBox ? true : false;
+            bool textBoxIsFocused = Keyboard.FocusedElement is TextBox;
             Button focusedButton = Keyboard.FocusedElement as Button;
             if (textBoxIsFocused)
             {
@@ -123,7 +123,7 @@ namespace StockFiler_MVVM.ViewModels
             {
                 // Only letters A to Z without Shift count; ToLower turns "A" into "a" to match the
                 // stored accelerators.
-                if ((int)e.Key >= (int)Key.A && (int)e.Key <= (int)Key.Z
+                if (e.Key >= Key.A && e.Key <= Key.Z
                     && Keyboard.Modifiers != ModifierKeys.Shift) {
                     KeyBuffer = e.Key.ToString().ToLower();
                     e.Handled = true;
@@ -136,8 +136,8 @@ namespace StockFiler_MVVM.ViewModels
             }
             else
             {
-                if (e.Key == Key.Return) { KeyBuffer = ""; SelectAcceralator = "";; }
-                else if ((int)e.Key >= (int)Key.A && (int)e.Key <= (int)Key.Z
+                if (e.Key == Key.Return) { KeyBuffer = ""; SelectAcceralator = ""; }
+                else if (e.Key >= Key.A && e.Key <= Key.Z
                     && Keyboard.Modifiers != ModifierKeys.Shift) { KeyBuffer += e.Key.ToString().ToLower(); }
                 else if (e.Key == Key.OemPlus && Keyboard.Modifiers == ModifierKeys.Shift)
                 {

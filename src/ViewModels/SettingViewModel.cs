@@ -137,7 +137,7 @@ namespace StockFiler_MVVM.ViewModels
         /// </summary>
         public void onKeyDown(KeyEventArgs e)
         {
-            bool textBoxIsFocused = Keyboard.FocusedElement is TextBox ? true : false;
+            bool textBoxIsFocused = Keyboard.FocusedElement is TextBox;
             ComboBox focusedComboBox = Keyboard.FocusedElement as ComboBox;
             Button focusedButton = Keyboard.FocusedElement as Button;
             if (textBoxIsFocused)
@@ -152,7 +152,7 @@ namespace StockFiler_MVVM.ViewModels
             }
             else if (focusedButton is not null)
             {
-                if ((int)e.Key >= (int)Key.A && (int)e.Key <= (int)Key.Z
+                if (e.Key >= Key.A && e.Key <= Key.Z
                     && Keyboard.Modifiers != ModifierKeys.Shift) { 
                     SelectAcceralator = e.Key.ToString().ToLower();
                     e.Handled = true;
@@ -161,7 +161,7 @@ namespace StockFiler_MVVM.ViewModels
             else
             {
                 if (e.Key == Key.Return) SelectAcceralator = "";
-                else if ((int)e.Key >= (int)Key.A && (int)e.Key <= (int)Key.Z
+                else if (e.Key >= Key.A && e.Key <= Key.Z
                     && Keyboard.Modifiers != ModifierKeys.Shift)
                 {
                     // Unlike OpenWith, only the last letter is kept, so accelerators are single

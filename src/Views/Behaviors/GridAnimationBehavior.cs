@@ -35,12 +35,12 @@ namespace StockFiler_MVVM.Views.Behaviors {
             // The values are boxed enums, so == compares references and this check is not a value
             // test. The open and closed checks below still stop runs when nothing changed.
             if (e.OldValue == e.NewValue) { return; }
-            bool? oldCheck = false;
+            bool oldCheck = false;
             if (((EnumIndicatePanel)e.OldValue == EnumIndicatePanel.MainPanelOnly)
                 || ((EnumIndicatePanel)e.OldValue == EnumIndicatePanel.Both)) {
                 oldCheck = true;
             }
-            bool? newCheck = false;
+            bool newCheck = false;
             if (((EnumIndicatePanel)e.NewValue == EnumIndicatePanel.MainPanelOnly)
                 || ((EnumIndicatePanel)e.NewValue == EnumIndicatePanel.Both)) {
                 newCheck = true;
@@ -80,12 +80,12 @@ namespace StockFiler_MVVM.Views.Behaviors {
             if (d is not ColumnDefinition) { return; }
 
             if (e.OldValue == e.NewValue) { return; }
-            bool? oldCheck = false;
+            bool oldCheck = false;
             if (((EnumIndicatePanel)e.OldValue == EnumIndicatePanel.StockPanelOnly)
                 || ((EnumIndicatePanel)e.OldValue == EnumIndicatePanel.Both)) {
                 oldCheck = true;
             }
-            bool? newCheck = false;
+            bool newCheck = false;
             if (((EnumIndicatePanel)e.NewValue == EnumIndicatePanel.StockPanelOnly)
                 || ((EnumIndicatePanel)e.NewValue == EnumIndicatePanel.Both)) {
                 newCheck = true;
